@@ -221,7 +221,7 @@ public static class Scene
             Console.WriteLine(go.name + " is not interactable");
             return;
         }
-        foreach (Component c in go.GetComponents<Component>())
+        foreach (object c in go.GetComponents<Component>().Append<object>(go))
         {
             MethodInfo m = c.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
             if (m == null) continue;

@@ -1,0 +1,250 @@
+using System;
+using System.IO;
+using System.Linq;
+using MSystem.Utility;
+using Survival.Interface.Game.NewItem;
+using Survival.Interface.Menu;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class JobTests
+{
+    public JobTests()
+    {
+        Scene.Build(Directory.CreateTempSubdirectory().FullName);
+    }
+
+    static MyPlayer Player => MyPlayer.instance;
+    static T Get<T>(string name) where T : class => Scene.Find(name).GetComponent<T>();
+    static bool Active(string name) => Scene.Find(name).activeInHierarchy;
+    static string Text(string name) => Get<Text>(name).text;
+    static int PopUps() => Engine.all.Count(g => g.name == "ItemTemplate(Clone)" && g.activeSelf);
+
+    static void Do(params string[] lines)
+    {
+        foreach (string line in lines) Scene.Do(line);
+    }
+
+    static void StartGame()
+    {
+        Do("Menu StartGame", "wait 1.1");
+    }
+
+    static void Restart()
+    {
+        Scene.Build(Application.persistentDataPath);
+    }
+
+    static void SaveGold(int slot, int golds)
+    {
+        SaveData data = new SaveData();
+        data.balance.golds = golds;
+        SaveLoad.Save(slot, data);
+    }
+
+    [Fact]
+    public void Job1_MenuShowsContinueOnlyWithACurrentSlotAndLoadsIt()
+    {
+        Assert.False(Active("BtnContinue"));
+        Assert.False(Get<Button>("BtnLoad").interactable);
+
+        SaveGold(1, 70);
+        SaveLoad.SetCurrentSlot(1);
+        Restart();
+
+        Assert.True(Active("BtnContinue"));
+        Assert.True(Get<Button>("BtnLoad").interactable);
+        Assert.Equal(70, Player.balance.golds);
+        Assert.True(Player.inMenu);
+        Assert.True(Active("ThirdPersonCamera") && !Active("PlayerCamera") && !Active("Game"));
+        Assert.Equal(new Vector3(0, 2, -6), Scene.Find("CameraMain").transform.localPosition);
+    }
+
+    [Fact]
+    public void Job2_StartGameEndsAtTheCameraEndPose()
+    {
+        StartGame();
+
+        Assert.Equal(new Vector3(0, 1.5f, -3), Scene.Find("CameraMain").transform.localPosition);
+        Assert.Equal(new Vector3(20, 0, 0), Scene.Find("CameraPivot").transform.localEulerAngles);
+        Assert.False(Player.inMenu);
+        Assert.True(Active("Game") && Active("Tutorial") && Active("PlayerCamera") && !Active("Menu"));
+    }
+
+    [Fact]
+    public void Job3_NewGameInAFreeSlotWithTutorial()
+    {
+        MyGameManager.offerTime = 5;
+        Player.balance.golds = 9;
+
+        Do("NewGame Show", "NewSlot2 ClickSlot", "NewGame SetDifficultEasy 2", "NewGame YesTutorial", "wait 1.1");
+
+        Assert.Equal(2, SaveLoad.GetCurrentSlot());
+        Assert.NotEqual(string.Empty, SaveLoad.GetSaveTimeSlot(2));
+        Assert.Equal(0, MyGameManager.offerTime);
+        Assert.Equal(0, Player.balance.golds);
+        Assert.Equal(Difficult.Hard, Player.difficult.difficult);
+        Assert.False(Player.tutorial.tutorialQuest);
+        Assert.True(Active("Game") && Active("Step0") && !Active("Step1"));
+    }
+
+    [Fact]
+    public void Job4_LoadStartsASavedSlotAndEmptySlotsTakeNoClick()
+    {
+        SaveGold(0, 70);
+        File.WriteAllBytes(Path.Combine(Application.persistentDataPath, "ScreenShot0.png"), File.ReadAllBytes(AppContext.BaseDirectory + "Resources/UI/Shop/coin.png"));
+        Restart();
+
+        Do("Load Show", "LoadSlot1 ClickSlot");
+        PanelLoadSlot slot = Get<PanelLoadSlot>("LoadSlot0");
+        Assert.Equal(SaveLoad.GetSaveTimeSlot(0), slot.textSaveTime.text);
+        Assert.True(slot.iconSave.enabled);
+        Assert.False(Get<Button>("LoadSlot1").interactable);
+        Assert.Equal(-1, SaveLoad.GetCurrentSlot());
+
+        Do("LoadSlot0 ClickSlot", "wait 1.1");
+        Assert.Equal(0, SaveLoad.GetCurrentSlot());
+        Assert.Equal(70, Player.balance.golds);
+        Assert.True(Active("Game"));
+    }
+
+    [Fact]
+    public void Job5_AdminAddsDropsAndRemovesItems()
+    {
+        Do("Admin Show", "ItemDropDown = 0");
+        Assert.Equal("1 Wood", Text("Caption"));
+        Assert.Equal("Items/Wood", Get<Image>("CaptionImage").sprite.name);
+        Assert.Equal("20", Get<InputField>("ItemCount").text);
+
+        Do("ItemCount = 30", "Admin BtnAddItem");
+        Assert.Equal(new[] { 20, 10 }, Player.bag.items.Select(i => i.count));
+
+        Do("Admin BtnDropAll");
+        Assert.Empty(Player.bag.items);
+        Assert.Equal(2, Scene.Find("Drop").GetComponent<ItemsDrop>().items.Count);
+        Assert.Equal(new Vector3(10, 0, 5), Scene.Find("Drop").transform.position);
+
+        Do("Admin BtnAddItem", "Admin BtnRemoveAll");
+        Assert.Empty(Player.bag.items);
+    }
+
+    [Fact]
+    public void Job6_AdminSkills()
+    {
+        SkillsEnum raised = SkillsEnum.Speed;
+        WorldEvents.OnNewSkill += s => raised = s;
+        Do("Admin Show", "Heal = true");
+        Assert.True(Player.skills.GetSkillActive(SkillsEnum.Heal));
+        Assert.Equal(SkillsEnum.Heal, raised);
+
+        Player.skills.SetSkillTime(SkillsEnum.Heal, 0);
+        Do("Admin ResetSkillCD");
+        Assert.True(Player.skills.time[1] >= 20);
+
+        Do("InfinitySkill = true", "wait 1");
+        Assert.Equal(20, Player.skills.time[1]);
+    }
+
+    [Fact]
+    public void Job7_AdminStatsAreFractionsOfMaxAndInfinityStopsTheFall()
+    {
+        Player.stats.SetStatValue(StatEnum.HP, 30);
+        Do("Admin Show");
+        Assert.Equal(0.25f, Get<Slider>("HP").value);
+
+        Do("Food = 0.5", "Energy = 2", "wait 1");
+        Assert.True(Player.stats.GetStatValue(StatEnum.FOOD) < 50);
+        Assert.True(Player.stats.GetStatValue(StatEnum.ENERGY) < 80);
+
+        Do("InfinityStat = true", "Food = 0.5", "wait 1");
+        Assert.Equal(50, Player.stats.GetStatValue(StatEnum.FOOD));
+    }
+
+    [Fact]
+    public void Job8_AdminGoldBagAndHour()
+    {
+        StartGame();
+        Do("Admin Show", "GoldInput = 50", "Admin BtnSetGold", "BagInput = 5", "Admin BtnBagSize", "HourInput = 13,5", "Admin BtnSetTime");
+
+        Assert.Equal(50, Player.balance.golds);
+        Assert.Equal(1, PopUps());
+        Assert.Equal(5, Player.bag.size);
+        Assert.Equal(13.5f, TOD_Sky.Instance.Cycle.Hour);
+    }
+
+    [Fact]
+    public void Job9_CustomWeatherReachesTheSkyOnlyWhenOn()
+    {
+        Do("Admin Show", "RainNow = true", "WeatherDrop = 2", "CloudDrop = 1");
+        Assert.Equal(TOD_WeatherType.Clear, TOD_Sky.Instance.Weather);
+        Assert.False(Active("Rain"));
+
+        Do("CustomWeather = true", "ConsoleToggle = true", "FPSToggle = true");
+        Assert.Equal(TOD_WeatherType.Storm, TOD_Sky.Instance.Weather);
+        Assert.Equal(TOD_CloudType.Cloudy, TOD_Sky.Instance.Clouds);
+        Assert.True(Active("Rain") && Active("Console") && Active("FPS"));
+    }
+
+    [Fact]
+    public void Job10_OfferShowsPriceAndCountdownAndABalanceChangeClosesIt()
+    {
+        StartGame();
+        Do("Offer FirstShow", "Offer BtnBuy");
+        PanelOfferBuy offer = Get<PanelOfferBuy>("Offer");
+
+        Assert.Equal("$0.99", offer.textCost.text);
+        Assert.Matches("^(71:59:5.|72:0:0)$", offer.textTime.text);
+        Assert.InRange(MyGameManager.offerTime - MyUtils.getTimeSec(), 259198, 259200);
+        Assert.Equal(0, Player.balance.golds);
+
+        Player.balance.golds = 10;
+        Assert.False(Active("Offer"));
+        Assert.InRange(MyUtils.getTimeSec() - MyGameManager.offerTime, 0, 2);
+    }
+
+    [Fact]
+    public void Job11_GoldPopUpShowsCoinAndMinusDeltaForTwoSeconds()
+    {
+        StringWriter output = new StringWriter();
+        Console.SetOut(output);
+        StartGame();
+        Player.balance.golds = 50;
+
+        Assert.Equal(1, PopUps());
+        PanelNewItemSlotTemplate popUp = Get<PanelNewItemSlotTemplate>("ItemTemplate(Clone)");
+        Assert.Equal("UI/Shop/coin", popUp.icon.sprite.name);
+        Assert.Equal("-50", popUp.count.text);
+        Assert.Contains("plays buy", output.ToString());
+
+        Scene.Wait(2.1f);
+        Assert.Equal(0, PopUps());
+    }
+
+    [Fact]
+    public void Job12_NotShowAgainSurvivesARestart()
+    {
+        StartGame();
+        Do("Resurrect Show", "NotShow = true", "Resurrect Hide");
+        Restart();
+        StartGame();
+        Do("Resurrect Show");
+
+        Assert.False(Active("Resurrect"));
+    }
+
+    [Fact]
+    public void Job13_MapShowsArrowAltarsAndTheBedOnlyWhenSet()
+    {
+        StartGame();
+        Player.bedPosition = new Vector3(4, 0, 6);
+        Do("Map SetActive true");
+
+        Assert.Equal(270, Scene.Find("MapPlayer").transform.localEulerAngles.z);
+        Assert.True(Active("AltarMarker0") && !Active("AltarMarker1"));
+        Assert.Equal(new Vector3(2, 3, 0), Scene.Find("Bed").transform.localPosition);
+        Assert.True(Active("Bed") && !Active("Grave"));
+    }
+}
