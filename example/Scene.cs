@@ -131,9 +131,7 @@ public static class Scene
         admin.ToggleUseCustomWeather = Control<Toggle>("CustomWeather", a, admin.ToggleUseCustomWeatherOnValueChanged);
         admin.ToggleRainNow = Control<Toggle>("RainNow", a, admin.ToggleRainNowOnValueChanged);
         admin.weatherDropDown = Control<Dropdown>("WeatherDrop", a, admin.WeatherDropDownOnValueChanged);
-        admin.weatherDropDown.options = TOD_Weather.weathers.Select(w => new Dropdown.OptionData { text = w.Weather.ToString() }).ToList();
         admin.cloudDropDown = Control<Dropdown>("CloudDrop", a, admin.CloudDropDownOnValueChanged);
-        admin.cloudDropDown.options = Enum.GetNames<TOD_CloudType>().Skip(1).Select(c => new Dropdown.OptionData { text = c }).ToList();
         admin.ToggleUseConsole = Control<Toggle>("ConsoleToggle", a, admin.ToggleConsoleOnValueChanged);
         admin.consoleObj = Go("Console", canvas, false);
         admin.ToggleUseFPS = Control<Toggle>("FPSToggle", a, admin.ToggleFPSOnValueChanged);
@@ -261,12 +259,9 @@ public static class Scene
             case Toggle t: return " isOn=" + t.isOn;
             case Slider s: return " value=" + s.value;
             case InputField f: return " text=" + f.text;
-            case Dropdown d: return " value=" + d.value + " options=" + string.Join("|", d.options.Select(o => o.text));
+            case Dropdown d: return " value=" + d.value;
             case TOD_Sky s: return " hour=" + s.Cycle.Hour + " weather=" + s.Weather + " clouds=" + s.Clouds;
-            case MyPlayer p:
-                return " inMenu=" + p.inMenu + " gold=" + p.balance.golds + " difficult=" + p.difficult.difficult + " tutorialQuest=" + p.tutorial.tutorialQuest
-                    + " HP/FOOD/ENERGY=" + string.Join("/", p.stats.values) + " skills=" + string.Join("/", p.skills.active) + " bag(" + p.bag.size + ")="
-                    + string.Join(",", p.bag.items.Select(i => i.itemId + "x" + i.count));
+            case MyPlayer p: return " inMenu=" + p.inMenu + " gold=" + p.balance.golds + " " + p.difficult.difficult + " bag=" + string.Join(",", p.bag.items.Select(i => i.itemId + "x" + i.count));
             default: return "";
         }
     }

@@ -247,4 +247,73 @@ public class JobTests
         Assert.Equal(new Vector3(2, 3, 0), Scene.Find("Bed").transform.localPosition);
         Assert.True(Active("Bed") && !Active("Grave"));
     }
+
+    [Fact]
+    public void ItemsStackToMaxStopAtAFullBagAndComeBackFromASaveWithoutPopUps()
+    {
+        StartGame();
+        Player.bag.size = 2;
+        Player.AddItem(PlayerItemsColection.ItemFoSave(2, 5), false);
+        Player.AddItem(PlayerItemsColection.ItemFoSave(2, 25), false);
+        Assert.Equal(new[] { 10, 10 }, Player.bag.items.Select(i => i.count));
+
+        SaveLoad.Save(1, new SaveData { bag = Player.bag });
+        SaveLoad.SetCurrentSlot(1);
+        Scene.Wait(2.1f);
+        Do("Managers LoadGame");
+        Assert.Equal(new[] { 10, 10 }, Player.bag.items.Select(i => i.count));
+        Assert.Equal(0, PopUps());
+    }
+
+    [Fact]
+    public void PopUpsStopAtFiveAndAreReusedWithMinusTheGoldDelta()
+    {
+        StartGame();
+        for (int i = 1; i <= 7; i++) Player.balance.golds = i * 10;
+        Assert.Equal(5, PopUps());
+
+        Scene.Wait(2.1f);
+        Player.balance.golds = 40;
+        Assert.Equal(1, PopUps());
+        Assert.Equal(5, Engine.all.Count(g => g.name == "ItemTemplate(Clone)"));
+        Assert.Equal("30", Get<PanelNewItemSlotTemplate>("ItemTemplate(Clone)").count.text);
+    }
+
+    [Fact]
+    public void OfferKeepsARunningWindowRenewsAnExpiredOneAndHidesWithoutAPrice()
+    {
+        StartGame();
+        long end = MyUtils.getTimeSec() + 100;
+        MyGameManager.offerTime = end;
+        Do("Offer FirstShow");
+        Assert.False(Active("Offer"));
+        Do("Offer Show");
+        Assert.Equal(end, MyGameManager.offerTime);
+        Assert.StartsWith("0:1:", Get<PanelOfferBuy>("Offer").textTime.text);
+
+        Player.balance.golds = 25;
+        MyIAP.instance.prices.Clear();
+        Do("OfferShop FirstShow");
+        Assert.False(Active("OfferShop"));
+        Assert.Equal("25", Get<Text>("Gold").text);
+        Assert.InRange(MyGameManager.offerTime - MyUtils.getTimeSec(), 259198, 259200);
+    }
+
+    [Fact]
+    public void AUsedSlotAsksFirstAndNoTutorialKeepsTheQuest()
+    {
+        Do("NewGame Show", "NewSlot0 ClickSlot", "NewGame SetDifficultEasy 0", "NewGame NoTutorial", "Menu Show", "NewGame Show", "NewSlot0 ClickSlot");
+        Assert.True(Active("Accept") && !Active("DiffWindow"));
+
+        Do("NewGame CreateNewGame", "NewGame SetDifficultEasy 1", "NewGame NoTutorial");
+        Assert.Equal(Difficult.Normal, Player.difficult.difficult);
+        Assert.True(Player.tutorial.tutorialQuest);
+    }
+
+    [Fact]
+    public void AnAdminCountThatIsNoNumberAddsNothing()
+    {
+        Do("Admin Show", "ItemCount = many", "Admin BtnAddItem");
+        Assert.Empty(Player.bag.items);
+    }
 }
