@@ -315,8 +315,7 @@ public class Texture2D : Object
 
 public class Sprite : Object
 {
-    public Texture2D texture;
-    public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { name = texture.name, texture = texture };
+    public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { name = texture.name };
 }
 
 public class AudioClip : Object { }
