@@ -20,7 +20,6 @@ public class JobTests
     static MyPlayer Player => MyPlayer.instance;
     static T Get<T>(string name) where T : class => Scene.Find(name).GetComponent<T>();
     static bool Active(string name) => Scene.Find(name).activeInHierarchy;
-    static string Text(string name) => Get<Text>(name).text;
     static int PopUps() => Engine.all.Count(g => g.name == "ItemTemplate(Clone)" && g.activeSelf);
 
     static void Do(params string[] lines)
@@ -115,7 +114,7 @@ public class JobTests
     public void Job5_AdminAddsDropsAndRemovesItems()
     {
         Do("Admin Show", "ItemDropDown = 0");
-        Assert.Equal("1 Wood", Text("Caption"));
+        Assert.Equal("1 Wood", Get<Text>("Caption").text);
         Assert.Equal("Items/Wood", Get<Image>("CaptionImage").sprite.name);
         Assert.Equal("20", Get<InputField>("ItemCount").text);
 
