@@ -17,7 +17,7 @@ namespace Survival.Interface.Game.NewItem
         public byte showingItem;
 
         /// <summary> Доступные кадры </summary>
-        private List<PanelNewItemSlotTemplate> pullList = new List<PanelNewItemSlotTemplate>();
+        private List<PanelNewItemSlotTemplate> poolList = new List<PanelNewItemSlotTemplate>();
 
         void OnEnable()
         {
@@ -64,20 +64,20 @@ namespace Survival.Interface.Game.NewItem
         PanelNewItemSlotTemplate GetTemplate()
         {
             // Inactive pooled slots are reused; a new one is cloned only when all are in use.
-            foreach (PanelNewItemSlotTemplate item in pullList)
+            foreach (PanelNewItemSlotTemplate item in poolList)
             {
                 if (!item.gameObject.activeSelf)
                     return item;
             }
 
-            GameObject obj = Instantiate(template.gameObject);
+            GameObject obj = Instantiate(template);
             // The clone goes under the template's parent and takes its scale, so the layout treats
             // it like the template.
             obj.transform.SetParent(template.transform.parent);
             obj.transform.localScale = template.transform.localScale;
 
             PanelNewItemSlotTemplate pnst = obj.GetComponent<PanelNewItemSlotTemplate>();
-            pullList.Add(pnst);
+            poolList.Add(pnst);
             return pnst;
         }
     }
