@@ -175,7 +175,7 @@ public class PanelAdmin : MonoBehaviour
     public void ResetSkillCD()
     {
         // Setting the time to the full cooldown value is treated here as a finished cooldown.
-        float value = 0;
+        float value;
 
         SkillsEnum skill = SkillsEnum.Fireboll;
         value = MyPlayer.instance.skills.GetSkillCoolDown(skill);
@@ -192,7 +192,7 @@ public class PanelAdmin : MonoBehaviour
 
     void UpdateSliderStat()
     {
-        float value = 0;
+        float value;
 
         // Sliders show a 0 to 1 fraction, for example 30 of 120 HP gives 0.25.
         value = MyPlayer.instance.stats.GetStatValue(StatEnum.HP) / MyPlayer.instance.stats.GetMaxValue(StatEnum.HP);
