@@ -25,7 +25,7 @@ public record struct Rect(float x, float y, float width, float height);
 public record struct Quaternion(Vector3 eulerAngles)
 {
     public static Quaternion Euler(Vector3 euler) => new Quaternion(euler);
-    public static Quaternion Euler(float x, float y, float z) => new Quaternion(new Vector3(x, y, z));
+    public static Quaternion identity => new Quaternion(Vector3.zero);
 }
 
 public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }

@@ -74,7 +74,7 @@ namespace Survival.Interface.Menu
 
             cameraPivot.transform.localRotation = Quaternion.Euler(cameraStartRotation);
             cameraMain.transform.localPosition = cameraStartPos;
-            cameraMain.transform.localRotation = Quaternion.Euler(0, 0, 0);
+            cameraMain.transform.localRotation = Quaternion.identity;
         }
 
         void Start()
