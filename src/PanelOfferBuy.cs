@@ -17,7 +17,7 @@ public class PanelOfferBuy : MonoBehaviour
     /// Local clock end time derived from the stored offer time in seconds, used only for the
     /// countdown text.
     /// </summary>
-    DateTime dataEnd;
+    DateTime dateEnd;
 
     void OnDisable()
     {
@@ -50,14 +50,14 @@ public class PanelOfferBuy : MonoBehaviour
         }
 
         textCost.text = cost;
-        dataEnd = DateTime.Now.AddSeconds(timeEnd - timeNow);
+        dateEnd = DateTime.Now.AddSeconds(timeEnd - timeNow);
 
 		Events.instance.AddListener<EventUpdateBalance>(UpdateBalanceListener);
     }
 
     void Update()
     {
-        TimeSpan time = dataEnd - DateTime.Now;
+        TimeSpan time = dateEnd - DateTime.Now;
         textTime.text = string.Format("{0}:{1}:{2}", (int)time.TotalHours, time.Minutes, time.Seconds);
         // Seconds goes negative once the end passes, and the timer then restarts a full window.
         if (time.Seconds < 0)
@@ -65,7 +65,7 @@ public class PanelOfferBuy : MonoBehaviour
             long timeEnd;
             long timeNow = MyUtils.getTimeSec();
             MyGameManager.offerTime = timeEnd = timeNow + OFFER_LENGTH;
-            dataEnd = DateTime.Now.AddSeconds(timeEnd - timeNow);
+            dateEnd = DateTime.Now.AddSeconds(timeEnd - timeNow);
         }
     }
 
