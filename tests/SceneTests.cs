@@ -10,9 +10,9 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests
+public class SceneTests
 {
-    public JobTests()
+    public SceneTests()
     {
         Scene.Build(Directory.CreateTempSubdirectory().FullName);
     }
@@ -45,7 +45,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job1_MenuShowsContinueOnlyWithACurrentSlotAndLoadsIt()
+    public void MenuShowsContinueOnlyWithACurrentSlotAndLoadsIt()
     {
         Assert.False(Active("BtnContinue"));
         Assert.False(Get<Button>("BtnLoad").interactable);
@@ -63,7 +63,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job2_StartGameEndsAtTheCameraEndPose()
+    public void StartGameEndsAtTheCameraEndPose()
     {
         StartGame();
 
@@ -74,7 +74,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job3_NewGameInAFreeSlotWithTutorial()
+    public void NewGameInAFreeSlotWithTutorial()
     {
         MyGameManager.offerTime = 5;
         Player.balance.golds = 9;
@@ -91,7 +91,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job4_LoadStartsASavedSlotAndEmptySlotsTakeNoClick()
+    public void LoadStartsASavedSlotAndEmptySlotsTakeNoClick()
     {
         SaveGold(0, 70);
         File.WriteAllBytes(Path.Combine(Application.persistentDataPath, "ScreenShot0.png"), File.ReadAllBytes(AppContext.BaseDirectory + "Resources/UI/Shop/coin.png"));
@@ -111,7 +111,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job5_AdminAddsDropsAndRemovesItems()
+    public void AdminAddsDropsAndRemovesItems()
     {
         Do("Admin Show", "ItemDropDown = 0");
         Assert.Equal("1 Wood", Get<Text>("Caption").text);
@@ -131,7 +131,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job6_AdminSkills()
+    public void AdminSkills()
     {
         SkillsEnum raised = SkillsEnum.Speed;
         WorldEvents.OnNewSkill += s => raised = s;
@@ -148,7 +148,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job7_AdminStatsAreFractionsOfMaxAndInfinityStopsTheFall()
+    public void AdminStatsAreFractionsOfMaxAndInfinityStopsTheFall()
     {
         Player.stats.SetStatValue(StatEnum.HP, 30);
         Do("Admin Show");
@@ -163,7 +163,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job8_AdminGoldBagAndHour()
+    public void AdminGoldBagAndHour()
     {
         StartGame();
         Do("Admin Show", "GoldInput = 50", "Admin BtnSetGold", "BagInput = 5", "Admin BtnBagSize", "HourInput = 13,5", "Admin BtnSetTime");
@@ -175,7 +175,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job9_CustomWeatherReachesTheSkyOnlyWhenOn()
+    public void CustomWeatherReachesTheSkyOnlyWhenOn()
     {
         Do("Admin Show", "RainNow = true", "WeatherDrop = 2", "CloudDrop = 1");
         Assert.Equal(TOD_WeatherType.Clear, TOD_Sky.Instance.Weather);
@@ -188,7 +188,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job10_OfferShowsPriceAndCountdownAndABalanceChangeClosesIt()
+    public void OfferShowsPriceAndCountdownAndABalanceChangeClosesIt()
     {
         StartGame();
         Do("Offer FirstShow", "Offer BtnBuy");
@@ -205,7 +205,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job11_GoldPopUpShowsCoinAndMinusDeltaForTwoSeconds()
+    public void GoldPopUpShowsCoinAndMinusDeltaForTwoSeconds()
     {
         StringWriter output = new StringWriter();
         Console.SetOut(output);
@@ -223,7 +223,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job12_NotShowAgainSurvivesARestart()
+    public void NotShowAgainSurvivesARestart()
     {
         StartGame();
         Do("Resurrect Show", "NotShow = true", "Resurrect Hide");
@@ -235,7 +235,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job13_MapShowsArrowAltarsAndTheBedOnlyWhenSet()
+    public void MapShowsArrowAltarsAndTheBedOnlyWhenSet()
     {
         StartGame();
         Player.bedPosition = new Vector3(4, 0, 6);
