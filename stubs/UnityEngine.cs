@@ -84,7 +84,6 @@ public class GameObject : Object
         Engine.all.Add(this);
     }
 
-    public GameObject gameObject => this;
     public bool activeSelf => active;
     public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
@@ -325,10 +324,10 @@ public class AudioSource : Behaviour
     public void PlayOneShot(AudioClip clip) => Debug.Log("AudioSource plays " + clip.name);
 }
 
+/// <summary> Nothing is animated here. </summary>
 public class Animator : Behaviour
 {
-    public string state;
-    public void Play(string stateName) => state = stateName;
+    public void Play(string stateName) { }
 }
 
 /// <summary> Public fields and [SerializeField] private ones; never properties or [NonSerialized] fields. </summary>
